@@ -1,3 +1,5 @@
+using GALREVAN.Framework.ApiUtils.Utils;
+
 internal class Program
 {
     private static void Main(string[] args)
@@ -7,6 +9,8 @@ internal class Program
         // Add services to the container.
 
         builder.Services.AddControllers();
+        builder.Services.AddApiVersioning();
+        builder.Services.AddSingleton<IHttpRequestHelper, HttpRequestHelper>();
         // Learn more about configuring Swagger/OpenAPI at https://aka.ms/aspnetcore/swashbuckle
         builder.Services.AddEndpointsApiExplorer();
         builder.Services.AddSwaggerGen();

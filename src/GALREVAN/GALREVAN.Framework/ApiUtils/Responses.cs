@@ -1,0 +1,14 @@
+using GALREVAN.Framework.Common;
+
+namespace GALREVAN.Framework.ApiUtils.Responses
+{
+    public class ResponseObject<T>
+    {
+        public T Data { get; set; }
+        public string Message { get; set; }
+    }
+
+    public class ResponsePagination<T> : ResponseObject<Pagination<T>>
+    {
+    }
+}

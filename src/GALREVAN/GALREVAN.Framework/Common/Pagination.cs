@@ -1,0 +1,18 @@
+namespace GALREVAN.Framework.Common
+{
+    public class Pagination<T>
+    {
+        public IEnumerable<T> Content { get; set; }
+        public int TotalRecords { get; set; }
+        public int CurrentPage { get; set; }
+        public int PageSize { get; set; }
+    }
+
+    public class BaseQueryModel
+    {
+        public string FullTextSearch { get; set; }
+        public string Sort { get; set; }
+        public int PageSize { get; set; }
+        public int CurrentPage { get; set; }
+    }
+}
