@@ -1,4 +1,5 @@
 using GALREVAN.Framework.ApiUtils.Utils;
+using GALREVAN.PortalNewsMng.Business;
 
 internal class Program
 {
@@ -11,6 +12,7 @@ internal class Program
         builder.Services.AddControllers();
         builder.Services.AddApiVersioning();
         builder.Services.AddSingleton<IHttpRequestHelper, HttpRequestHelper>();
+        builder.Services.AddSingleton<IPortalCategoryService, PortalCategoryService>();
         // Learn more about configuring Swagger/OpenAPI at https://aka.ms/aspnetcore/swashbuckle
         builder.Services.AddEndpointsApiExplorer();
         builder.Services.AddSwaggerGen();

@@ -68,7 +68,7 @@ namespace GALREVAN.PortalCategory.Apis.Controllers
             });
         }
 
-        [HttpGet("articles/{articleId}/categories ")]
+        [HttpGet("articles/{articleId}/categories")]
         [ProducesResponseType(typeof(ResponseObject<GALREVAN.PortalArticle.Apis.CategoryBasicModel>), StatusCodes.Status200OK)]
         public virtual async Task<IActionResult> GetByArticleId(Guid articleId,
             [FromQuery] string fullTextSearch,
