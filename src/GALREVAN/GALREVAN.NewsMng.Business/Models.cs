@@ -21,7 +21,7 @@ namespace GALREVAN.NewsMng.Business.Models
 
 namespace GALREVAN.NewsMng.Business.Models.ArticleObjectRelations
 {
-    public class ArticleObjectRelationQueryModel : GALREVAN.Framework.Common.BaseQueryModel
+    public class ArticleObjectRelationQueryModel : BaseQueryModel
     {
     }
 }

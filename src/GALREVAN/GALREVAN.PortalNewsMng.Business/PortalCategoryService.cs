@@ -2,13 +2,21 @@ using GALREVAN.Framework.Common;
 using GALREVAN.NewsMng.Business.Models;
 using GALREVAN.NewsMng.Business.Models.ArticleObjectRelations;
 using Newtonsoft.Json;
-using System.Reflection;
 
 namespace GALREVAN.PortalNewsMng.Business
 {
+    public interface IPortalCategoryService
+    {
+        Task<Pagination<CategoryResponseModel>> GetPublishedCategoriesAsync(Guid applicationId, CategoryQueryModel query);
+        Task<CategoryBaseModel> FindCategoryAsync(Guid applicationId, Guid categoryId);
+        Task<IEnumerable<CategoryResponseModel>> GetCategoriesByArticleAsync(Guid applicationId, Guid articleId, ArticleObjectRelationQueryModel query);
+        Task<CategoryBaseModel> FindCategoryByCodeAsync(Guid applicationId, string categoryCode);
+        Task<IEnumerable<CategoryResponseModel>> GetSubCategoryAsync(Guid applicationId, Guid categoryId);
+    }
+
     public class PortalCategoryService : IPortalCategoryService
     {
-        private readonly List<CategoryResponseModel> _categories = JsonConvert.DeserializeObject<List<CategoryResponseModel>>(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Data", "categories.json")));
+        private readonly List<CategoryResponseModel> _categories = JsonConvert.DeserializeObject<List<CategoryResponseModel>>(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Data/categories.json")));
 
         private IEnumerable<CategoryResponseModel> Published(Guid applicationId)
         {
@@ -24,8 +32,8 @@ namespace GALREVAN.PortalNewsMng.Business
                 categories = categories.Where(c => new[] { c.Code, c.Name, c.DisplayName, c.Description }.Any(s => s?.Contains(search, StringComparison.OrdinalIgnoreCase) == true));
             }
             var sort = string.IsNullOrEmpty(query.Sort) ? "Order" : query.Sort.TrimStart('+', '-');
-            var property = typeof(CategoryResponseModel).GetProperty(sort, BindingFlags.IgnoreCase | BindingFlags.Public | BindingFlags.Instance) ?? throw new ArgumentException("Cannot sort by " + sort);
-            var found = query.Sort?.StartsWith('-') == true ? categories.OrderByDescending(property.GetValue).ToList() : categories.OrderBy(property.GetValue).ToList();
+            var property = typeof(CategoryResponseModel).GetProperty(sort) ?? throw new ArgumentException("Cannot sort by " + sort);
+            var found = (query.Sort?.StartsWith('-') == true ? categories.OrderByDescending(property.GetValue) : categories.OrderBy(property.GetValue)).ToList();
             return new Pagination<CategoryResponseModel>
             {
                 Content = found.Skip((query.CurrentPage - 1) * query.PageSize).Take(query.PageSize),

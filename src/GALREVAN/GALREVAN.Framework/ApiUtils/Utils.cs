@@ -29,15 +29,11 @@ namespace GALREVAN.Framework.ApiUtils.Utils
 
     public static class AutoMapperUtils
     {
-        // A collection maps through its element types.
-        private static Type ElementType(Type type)
-        {
-            return type.IsGenericType ? type.GetGenericArguments()[0] : type;
-        }
-
         public static TDestination AutoMap<TSource, TDestination>(TSource source)
         {
-            return source == null ? default : new MapperConfiguration(c => c.CreateMap(ElementType(typeof(TSource)), ElementType(typeof(TDestination)))).CreateMapper().Map<TSource, TDestination>(source);
+            // A collection maps through its element types.
+            Func<Type, Type> element = type => type.IsGenericType ? type.GetGenericArguments()[0] : type;
+            return source == null ? default : new MapperConfiguration(c => c.CreateMap(element(typeof(TSource)), element(typeof(TDestination)))).CreateMapper().Map<TSource, TDestination>(source);
         }
     }
 }
