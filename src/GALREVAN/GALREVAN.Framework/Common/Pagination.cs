@@ -12,7 +12,7 @@ namespace GALREVAN.Framework.Common
     {
         public string FullTextSearch { get; set; }
         public string Sort { get; set; }
-        public int PageSize { get; set; }
-        public int CurrentPage { get; set; }
+        public int PageSize { get; set; } = 20;
+        public int CurrentPage { get; set; } = 1;
     }
 }
