@@ -49,9 +49,7 @@ namespace GALREVAN.PortalCategory.Apis.Controllers
                     query.FullTextSearch = fullTextSearch;
                 }
 
-                var data = await _portalCategoryService.GetPublishedCategoriesAsync(applicationid, query);
-
-                return data;
+                return await _portalCategoryService.GetPublishedCategoriesAsync(applicationid, query);
                 
             });
         }
@@ -91,9 +89,7 @@ namespace GALREVAN.PortalCategory.Apis.Controllers
                     query.FullTextSearch = fullTextSearch;
                 }
 
-                var data = await _portalCategoryService.GetCategoriesByArticleAsync(applicationid, articleId,query);
-
-                return data;
+                return await _portalCategoryService.GetCategoriesByArticleAsync(applicationid, articleId,query);
 
             });
         }
@@ -117,8 +113,7 @@ namespace GALREVAN.PortalCategory.Apis.Controllers
             {
                 var applicationId = appId ?? user.ApplicationId;
                 var responseData = await _portalCategoryService.GetSubCategoryAsync(applicationId, categoryId);
-                var res = AutoMapperUtils.AutoMap<IEnumerable<GALREVAN.NewsMng.Business.Models.CategoryResponseModel>, List< GALREVAN.PortalArticle.Apis.CategoryBasicModel>>(responseData);
-                return res;
+                return AutoMapperUtils.AutoMap<IEnumerable<GALREVAN.NewsMng.Business.Models.CategoryResponseModel>, List< GALREVAN.PortalArticle.Apis.CategoryBasicModel>>(responseData);
             });
         }
 
